@@ -183,20 +183,23 @@ namespace WelreNex.EET
 
       var document = new XmlDocument { PreserveWhitespace = true };
       document.LoadXml(envelope.ToString(SaveOptions.DisableFormatting));
-      var signedXml = new WsuSignedXml(document) { SigningKey = certificate.GetRSAPrivateKey() };
-      signedXml.SignedInfo.CanonicalizationMethod = SignedXml.XmlDsigExcC14NTransformUrl;
-      signedXml.SignedInfo.SignatureMethod = SignedXml.XmlDsigRSASHA256Url;
-      var reference = new Reference("#Body") { DigestMethod = SignedXml.XmlDsigSHA256Url };
-      reference.AddTransform(new XmlDsigExcC14NTransform());
-      signedXml.AddReference(reference);
-      var tokenReference = document.CreateElement("wsse", "SecurityTokenReference", WsseNamespace);
-      var tokenLink = (XmlElement)tokenReference.AppendChild(document.CreateElement("wsse", "Reference", WsseNamespace));
-      tokenLink.SetAttribute("URI", "#Certificate");
-      tokenLink.SetAttribute("ValueType", TokenValueType);
-      signedXml.KeyInfo.AddClause(new KeyInfoNode(tokenReference));
-      signedXml.ComputeSignature();
-      document.GetElementsByTagName("Security", WsseNamespace)[0].AppendChild(document.ImportNode(signedXml.GetXml(), true));
-      return document;
+      using (var key = certificate.GetRSAPrivateKey())
+      {
+        var signedXml = new WsuSignedXml(document) { SigningKey = key };
+        signedXml.SignedInfo.CanonicalizationMethod = SignedXml.XmlDsigExcC14NTransformUrl;
+        signedXml.SignedInfo.SignatureMethod = SignedXml.XmlDsigRSASHA256Url;
+        var reference = new Reference("#Body") { DigestMethod = SignedXml.XmlDsigSHA256Url };
+        reference.AddTransform(new XmlDsigExcC14NTransform());
+        signedXml.AddReference(reference);
+        var tokenReference = document.CreateElement("wsse", "SecurityTokenReference", WsseNamespace);
+        var tokenLink = (XmlElement)tokenReference.AppendChild(document.CreateElement("wsse", "Reference", WsseNamespace));
+        tokenLink.SetAttribute("URI", "#Certificate");
+        tokenLink.SetAttribute("ValueType", TokenValueType);
+        signedXml.KeyInfo.AddClause(new KeyInfoNode(tokenReference));
+        signedXml.ComputeSignature();
+        document.GetElementsByTagName("Security", WsseNamespace)[0].AppendChild(document.ImportNode(signedXml.GetXml(), true));
+        return document;
+      }
     }
 
     /// <summary>

@@ -2,6 +2,7 @@
 // server's work for the OdeslaniTrzby operation of schema version 3: checks the SOAP signature,
 // the BKP, the structure of dic_popl and the PKP, and answers with a new FIK, or with Chyba.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -66,7 +67,7 @@ namespace Stubs
       XNamespace soap = SoapNamespace;
       var header = new XElement(eet + "Hlavicka");
       var odpoved = new XElement(eet + "Odpoved", header);
-      var now = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:sszzz");
+      var now = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:sszzz", CultureInfo.InvariantCulture);
       int? error = null;
       string text = null;
       try
