@@ -15,7 +15,7 @@ namespace WelreNex.EET.ComServer
     /// </summary>
     public static EetServiceSendRequest ToSendRequest(IDuelEetSendRequest request)
     {
-      var request2 = new EetCertRequest()
+      var certificate = new EetCertRequest()
       {
         Kind = CertificateKind.FileSystem,
         Thumbprint = request.CertThumbprint
@@ -23,7 +23,7 @@ namespace WelreNex.EET.ComServer
 
       return new EetServiceSendRequest()
       {
-        Certificate = request2,
+        Certificate = certificate,
         IsFirstSend = request.IsFirstSend,
         IsCheckMode = request.IsCheckMode,
         IsPlayground = request.IsPlayground,
@@ -62,7 +62,7 @@ namespace WelreNex.EET.ComServer
     /// </summary>
     public static EetServicePkpRequest ToPkpRequest(IDuelEetPkpRequest request)
     {
-      var request2 = new EetCertRequest()
+      var certificate = new EetCertRequest()
       {
         Kind = CertificateKind.FileSystem,
         Thumbprint = request.CertThumbprint
@@ -70,7 +70,7 @@ namespace WelreNex.EET.ComServer
 
       return new EetServicePkpRequest()
       {
-        Certificate = request2,
+        Certificate = certificate,
         DicPopl = request.DicPopl,
         IdProvoz = request.IdProvoz,
         IdPokl = request.IdPokl,
