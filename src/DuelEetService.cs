@@ -32,18 +32,15 @@ namespace WelreNex.EET.ComServer
         var service = new EetService();
         var serviceResponse = service.Send(sendRequest);
 
-        var duelEetResponse = DuelEetMapper.ToResponse(serviceResponse);
-        return duelEetResponse;
+        return DuelEetMapper.ToResponse(serviceResponse);
       }
       catch (Exception ex)
       {
-        var response = new DuelEetResponse
+        return new DuelEetResponse
         {
           DetailShort = BuildShortMessage(ex),
           DetailFull = BuildFullMessage(ex)
         };
-
-        return response;
       }
     }
 
@@ -61,18 +58,15 @@ namespace WelreNex.EET.ComServer
         var service = new EetService();
         var serviceResponse = service.GeneratePkp(pkpRequest);
 
-        var duelEetResponse = DuelEetMapper.ToResponse(serviceResponse);
-        return duelEetResponse;
+        return DuelEetMapper.ToResponse(serviceResponse);
       }
       catch (Exception ex)
       {
-        var response = new DuelEetResponse
+        return new DuelEetResponse
         {
           DetailShort = BuildShortMessage(ex),
           DetailFull = BuildFullMessage(ex)
         };
-
-        return response;
       }
     }
 
@@ -81,12 +75,11 @@ namespace WelreNex.EET.ComServer
     /// </summary>
     private static string BuildShortMessage(Exception exception)
     {
-      var response = new StringBuilder()
+      return new StringBuilder()
         .AppendLine("Při odesílání na EET došlo k následující výjimce: ")
         .AppendLine(exception.Message ?? "")
-        .AppendLine();
-
-      return response.ToString();
+        .AppendLine()
+        .ToString();
     }
 
     /// <summary>
@@ -95,7 +88,7 @@ namespace WelreNex.EET.ComServer
     /// </summary>
     private static string BuildFullMessage(Exception exception)
     {
-      var response = new StringBuilder()
+      return new StringBuilder()
         .AppendLine("Při odesílání na EET došlo k následující výjimce:")
         .AppendLine(exception.Message ?? "")
         .AppendLine("Zásobník: " + exception.StackTrace)
@@ -104,9 +97,8 @@ namespace WelreNex.EET.ComServer
         .AppendLine("Link na podporu: " + exception.HelpLink)
         .AppendLine("TargetSite: " + exception.TargetSite)
         .AppendLine("Vnitřní chyba:" + Environment.NewLine + exception.InnerException)
-        .AppendLine();
-
-      return response.ToString();
+        .AppendLine()
+        .ToString();
     }
   }
 }
